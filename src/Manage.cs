@@ -390,7 +390,7 @@ namespace Management
                     #region 修改Web.Config文件                                    
                     if (webconfiglength > 0)
                     {
-                        Config sy = new Config(RealDirectory + "Web.Config");
+                        Config sy = new Config(RealDirectory + "web.config");
                         Dictionary<string, string> dic = new Dictionary<string, string>();
                         for (int j = 0; j < webconfiglength; j++)
                         {
@@ -409,7 +409,7 @@ namespace Management
                         foreach (Web.Model.Admin.WebIIS.DoMain dm in DoMains)
                         {
                             //循环修改子站点
-                            sy = new Config(RealDirectory + dm.Path + "/Web.Config");
+                            sy = new Config(RealDirectory + dm.Path + "/web.config");
                             for (int j = 0; j < webconfiglength; j++)
                             {
                                 dic.Clear();
@@ -482,6 +482,7 @@ namespace Management
                     //移除数据表记录
                     Del();
                     CreateJs();
+                    isvalid = true;
                 }
             }
             return isvalid;

@@ -1,0 +1,1 @@
+UPDATE [Demo] SET [Title]=N'upgraded';
