@@ -395,11 +395,11 @@ namespace Management
                         for (int j = 0; j < webconfiglength; j++)
                         {
                             dic.Clear();
-                            if (xmlDoc.GetNodeLength("webconfig/list") > 0)
+                            if (xmlDoc.GetNodeLength("webconfig/list[" + (j + 1) + "]") > 0)
                             {
                                 if (xmlDoc.GetAttributeValue("webconfig/list", j, "isdel").Equals("1"))
                                 {
-                                    dic.Add(xmlDoc.GetAttributeValue("webconfig/list/con", 0, "name"), xmlDoc.GetValue("webconfig/list/con", 0));
+                                    dic.Add(xmlDoc.GetAttributeValue("webconfig/list", j, "con", 0, "name"), xmlDoc.GetValue("webconfig/list", j, "con", 0));
                                     sy.removeElement(xmlDoc.GetAttributeValue("webconfig/list", j, "wz"), xmlDoc.GetAttributeValue("webconfig/list", j, "name"), dic);
                                 }
                             }
@@ -413,11 +413,11 @@ namespace Management
                             for (int j = 0; j < webconfiglength; j++)
                             {
                                 dic.Clear();
-                                if (xmlDoc.GetNodeLength("webconfig/list") > 0)
+                                if (xmlDoc.GetNodeLength("webconfig/list[" + (j + 1) + "]") > 0)
                                 {
                                     if (xmlDoc.GetAttributeValue("webconfig/list", j, "isdel").Equals("1"))
                                     {
-                                        dic.Add(xmlDoc.GetAttributeValue("webconfig/list/con", 0, "name"), xmlDoc.GetValue("webconfig/list/con", 0));
+                                        dic.Add(xmlDoc.GetAttributeValue("webconfig/list", j, "con", 0, "name"), xmlDoc.GetValue("webconfig/list", j, "con", 0));
                                         sy.removeElement(xmlDoc.GetAttributeValue("webconfig/list", j, "wz"), xmlDoc.GetAttributeValue("webconfig/list", j, "name"), dic);
                                     }
                                 }
@@ -463,7 +463,7 @@ namespace Management
                             for (int d = 0; d < dlls.Length; d++)
                             {
                                 File.DelFile(RealDirectory + "Dll/" + dlls[d]);
-                                if (DirectoryName.Equals("/"))
+                                if (Base.Fun.Management.GetDirectory().Equals("/"))
                                 {
                                     File.DelFile(DirectoryName + "Dll/" + dlls[d]);
                                 }
@@ -647,7 +647,7 @@ namespace Management
                 Menu.Issys = "1";
                 Web.UI.Admin.Manager.MenuClass MenuC = new Web.UI.Admin.Manager.MenuClass();
                 //添加回传ID，实现连接多表插入
-                if ((isexist && MenuC.DirectoryNameIsExist(Menu.DirectoryName)) || MenuC.Add(ref Menu))
+                if (fun.pnumeric(id) && ((isexist && MenuC.DirectoryNameIsExist(ref Menu)) || MenuC.Add(ref Menu)))
                 {
                     string menupid = Menu.Id;
                     if (fun.pnumeric(menupid))
@@ -676,7 +676,7 @@ namespace Management
                             string wz = "", name = "";
                             for (int j = 0; j < webconfiglength; j++)
                             {
-                                int webconfigLength = xmlDoc.GetNodeLength("webconfig/list");
+                                int webconfigLength = xmlDoc.GetNodeLength("webconfig/list[" + (j + 1) + "]");
                                 if (webconfigLength > 0)
                                 {
                                     dic.Clear();
@@ -719,7 +719,7 @@ namespace Management
                                 sy = new Config(DirectoryName + "/" + dm.Path + "/web.config");
                                 for (int j = 0; j < webconfiglength; j++)
                                 {
-                                    int webconfigLength = xmlDoc.GetNodeLength("webconfig/list");
+                                    int webconfigLength = xmlDoc.GetNodeLength("webconfig/list[" + (j + 1) + "]");
                                     if (webconfigLength > 0)
                                     {
                                         dic.Clear();
@@ -744,7 +744,7 @@ namespace Management
                         int autoPlaylength = xmlDoc.GetNodeLength("autoplay");
                         if (autoPlaylength > 0)
                         {
-                            string aspx = File.ReadFile(CanshuDirectoryName + "AdminFun/AutoPlay.aspx");
+                            string aspx = RemoveAutoPlay(File.ReadFile(CanshuDirectoryName + "AdminFun/AutoPlay.aspx"), this.plusid);
                             for (int j = 0; j < autoPlaylength; j++)
                             {
                                 aspx = AddAutoPlay(aspx, this.plusid,"../"+ xmlDoc.GetAttributeValue("autoplay/list", j, "url"));
@@ -794,7 +794,7 @@ namespace Management
                             list = Dir.ReadDirFile(plusdirectory + path + "/Install/Upgrade/", "*.aspx");
                             for (int i = 0; i < list.Count; i++)
                             {
-                                HttpContext.Current.Server.Transfer("Plus/" + path + "/Install/Upgrade/" + list[i]);
+                                HttpContext.Current.Server.Execute("Plus/" + path + "/Install/Upgrade/" + list[i]);
                             }
                             Dir.DelDir(plusdirectory + path + "/Install/Upgrade/");
                         }
@@ -821,7 +821,7 @@ namespace Management
                             List<string> list = Dir.ReadDirFile(plusdirectory + path + "/Install/", "*.aspx");
                             for (int i = 0; i < list.Count; i++)
                             {
-                                HttpContext.Current.Server.Transfer("Plus/" + path + "/Install/" + list[i]);
+                                HttpContext.Current.Server.Execute("Plus/" + path + "/Install/" + list[i]);
                                 File.DelFile(plusdirectory + path + "/Install/" + list[i]);
                             }
                             #endregion

@@ -23,7 +23,7 @@ namespace Tests
         static SiteTests()
         {
             Directory.CreateDirectory(Site + "Sub");
-            File.WriteAllText(Site + "Sub/web.config", "<configuration><appSettings /></configuration>");
+            File.WriteAllText(Site + "Sub/web.config", "<configuration><appSettings /><connectionStrings /></configuration>");
             Scalar("INSERT INTO [WebIIS_DoMain]([Path]) VALUES('Sub')");
         }
         /// <summary>
@@ -103,8 +103,10 @@ namespace Tests
             Assert.True(File.Exists(Site + "Admin/Plus/PlusInstall/Install/ReadName.xml"));
             Assert.False(File.Exists(Site + "Admin/Plus/PlusInstall/Install/AutoSql.Sql"));
             Assert.True(File.Exists(Site + "Sub/Dll/PlusInstall.dll"));
-            Assert.Contains("<add key=\"PlusInstall\" value=\"on\" />", File.ReadAllText(Site + "web.config"));
-            Assert.Contains("<add key=\"PlusInstall\" value=\"on\" />", File.ReadAllText(Site + "Sub/web.config"));
+            Assert.False(File.Exists(Site + "Admin/Plus/PlusInstall/Install/Setup.aspx"));
+            Assert.Contains("<add key=\"PlusInstall\" value=\"1.0\" />", File.ReadAllText(Site + "web.config"));
+            Assert.Contains("<add key=\"PlusInstall\" value=\"1.0\" />", File.ReadAllText(Site + "Sub/web.config"));
+            Assert.Contains("<add name=\"PlusInstall\" connectionString=\"Data Source=PlusInstall\" providerName=\"Stubs.SqlServer\" />", File.ReadAllText(Site + "Sub/web.config"));
             Assert.Contains("<!--StartPlusInstall-->\r\n<%Server.Transfer(\"../Plus/PlusInstall/Auto.aspx\");%>\r\n<!--EndPlusInstall-->", File.ReadAllText(Site + "Admin/AdminFun/AutoPlay.aspx"));
             string mdb = Scalar("SELECT [ID] FROM [Tem_Mdb] WHERE [TableName]='PlusInstall'");
             Assert.Contains("Menu_Mdb.push([\"" + mdb + "\", \"PlusInstall model\"]);", File.ReadAllText(Site + "Admin/Js/Mdb.js"));
@@ -131,6 +133,9 @@ namespace Tests
             Assert.Equal("upgraded", Scalar("SELECT [Title] FROM [PlusUpgrade]"));
             Assert.Equal("1", Scalar("SELECT COUNT(*) FROM [Manager_MenuClass] WHERE [DirectoryName]='PlusUpgrade'"));
             Assert.False(Directory.Exists(Site + "Admin/Plus/PlusUpgrade/Install/Upgrade"));
+            Assert.Contains("<add key=\"PlusUpgrade\" value=\"1.1\" />", File.ReadAllText(Site + "Sub/web.config"));
+            string aspx = File.ReadAllText(Site + "Admin/AdminFun/AutoPlay.aspx");
+            Assert.Equal(aspx.IndexOf("<!--StartPlusUpgrade-->"), aspx.LastIndexOf("<!--StartPlusUpgrade-->"));
         }
 
         [Fact]

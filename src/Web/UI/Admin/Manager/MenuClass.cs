@@ -26,14 +26,15 @@ namespace Web.UI.Admin.Manager
             return fun.pnumeric(Model.Id);
         }
         /// <summary>
-        /// 插件目录的分组是否存在
+        /// 插件目录的分组是否存在，回传ID
         /// </summary>
-        public bool DirectoryNameIsExist(string DirectoryName)
+        public bool DirectoryNameIsExist(ref Web.Model.Admin.Manager.MenuClass Model)
         {
             using (Database Sql = new Database())
             {
-                return Sql.GetValue("SELECT COUNT(*) FROM [Manager_MenuClass] WHERE [DirectoryName]=@DirectoryName", Sql.CreateParameter("@DirectoryName", DirectoryName, DbType.String)).ToString() != "0";
+                Model.Id = Sql.GetValue("SELECT [ID] FROM [Manager_MenuClass] WHERE [DirectoryName]=@DirectoryName", Sql.CreateParameter("@DirectoryName", Model.DirectoryName, DbType.String)).ToString();
             }
+            return fun.pnumeric(Model.Id);
         }
         /// <summary>
         /// 删除插件目录的分组及其菜单文件
