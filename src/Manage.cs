@@ -133,7 +133,7 @@ namespace Management
         /// <summary>
         /// 修改
         /// </summary>
-        private void UpdateVerSion()
+        private void UpdateVersion()
         {
             Database Sql = new Database();
             DbParameter[] parms ={ 
@@ -376,8 +376,8 @@ namespace Management
             {
                 if (path.Length > 0)
                 {
-                    Web.UI.Admin.Manager.MenuClass menumclass = new Web.UI.Admin.Manager.MenuClass();
-                    menumclass.PathDel(path);
+                    Web.UI.Admin.Manager.MenuClass menuclass = new Web.UI.Admin.Manager.MenuClass();
+                    menuclass.PathDel(path);
                     //加载子站点
                     List<Web.Model.Admin.WebIIS.DoMain> DoMains = Web.UI.Admin.WebIIS.DoMain.ViewDataTable();
                     string DirectoryName = Base.Fun.Management.RealManagementDirectory();
@@ -635,7 +635,7 @@ namespace Management
                     this.plusid = xmlDoc.GetValue("plusid");
                     this.fieldcall = xmlDoc.GetValue("fieldcall");
                     this.jsAuto =fun.IsZero(xmlDoc.GetAttributeValue("isautojs", "auto"));
-                    this.UpdateVerSion();
+                    this.UpdateVersion();
                 }
                 #region 插件安装菜单
                 int menulength = xmlDoc.GetNodeLength("menu");
