@@ -390,7 +390,7 @@ namespace Management
                     #region 修改Web.Config文件                                    
                     if (webconfiglength > 0)
                     {
-                        Config sy = new Config(RealDirectory + "web.config");
+                        Config config = new Config(RealDirectory + "web.config");
                         Dictionary<string, string> dic = new Dictionary<string, string>();
                         for (int j = 0; j < webconfiglength; j++)
                         {
@@ -400,16 +400,16 @@ namespace Management
                                 if (xmlDoc.GetAttributeValue("webconfig/list", j, "isdel").Equals("1"))
                                 {
                                     dic.Add(xmlDoc.GetAttributeValue("webconfig/list", j, "con", 0, "name"), xmlDoc.GetValue("webconfig/list", j, "con", 0));
-                                    sy.removeElement(xmlDoc.GetAttributeValue("webconfig/list", j, "wz"), xmlDoc.GetAttributeValue("webconfig/list", j, "name"), dic);
+                                    config.removeElement(xmlDoc.GetAttributeValue("webconfig/list", j, "wz"), xmlDoc.GetAttributeValue("webconfig/list", j, "name"), dic);
                                 }
                             }
                         }
                         dic.Clear();
-                        sy.saveConfigDoc();
+                        config.saveConfigDoc();
                         foreach (Web.Model.Admin.WebIIS.DoMain dm in DoMains)
                         {
                             //循环修改子站点
-                            sy = new Config(RealDirectory + dm.Path + "/web.config");
+                            config = new Config(RealDirectory + dm.Path + "/web.config");
                             for (int j = 0; j < webconfiglength; j++)
                             {
                                 dic.Clear();
@@ -418,12 +418,12 @@ namespace Management
                                     if (xmlDoc.GetAttributeValue("webconfig/list", j, "isdel").Equals("1"))
                                     {
                                         dic.Add(xmlDoc.GetAttributeValue("webconfig/list", j, "con", 0, "name"), xmlDoc.GetValue("webconfig/list", j, "con", 0));
-                                        sy.removeElement(xmlDoc.GetAttributeValue("webconfig/list", j, "wz"), xmlDoc.GetAttributeValue("webconfig/list", j, "name"), dic);
+                                        config.removeElement(xmlDoc.GetAttributeValue("webconfig/list", j, "wz"), xmlDoc.GetAttributeValue("webconfig/list", j, "name"), dic);
                                     }
                                 }
                             }
                             dic.Clear();
-                            sy.saveConfigDoc();
+                            config.saveConfigDoc();
                         }
                     }
                     #endregion
@@ -552,7 +552,7 @@ namespace Management
         public Boolean Install(string PlusFile, ref string ErrorMessage)
         {
             string DirectoryName = Base.Fun.Management.RealDirectory();
-            string CanshuDirectoryName = Base.Fun.Management.RealManagementDirectory();
+            string ManagementDirectoryName = Base.Fun.Management.RealManagementDirectory();
             string plusdir = "Plus_" + fun.GetGuidRandom(5, "1");
             Boolean isvalid = true;
             if (PlusFile.Length > 0)//安装的文件不为空，解压主文件
@@ -585,7 +585,7 @@ namespace Management
                             {
                                 if (dirname[i].ToString().Equals("admin"))
                                 {
-                                    Dir.CopyDir(DirectoryName + "TemPlate/" + plusdir + "/Admin/", CanshuDirectoryName);
+                                    Dir.CopyDir(DirectoryName + "TemPlate/" + plusdir + "/Admin/", ManagementDirectoryName);
                                 }
                                 else
                                 {
@@ -607,7 +607,7 @@ namespace Management
             if (path.Length > 0 && isvalid)
             {
                 //开始安装该插件
-                string plusdirectory = CanshuDirectoryName + "Plus/";
+                string plusdirectory = ManagementDirectoryName + "Plus/";
                 XmlHelper xmlDoc = new XmlHelper(plusdirectory + path + "/Install/" + "ReadName.xml", "");
                 this.title = xmlDoc.GetValue("name");
                 this.content = xmlDoc.GetValue("content");
@@ -671,29 +671,29 @@ namespace Management
                         int webconfiglength = xmlDoc.GetNodeLength("webconfig");
                         if (webconfiglength > 0)
                         {
-                            Config sy = new Config(DirectoryName + "web.config");
+                            Config config = new Config(DirectoryName + "web.config");
                             Dictionary<string, string> dic = new Dictionary<string, string>();
-                            string wz = "", name = "";
+                            string keyname = "", keyvalue = "";
                             for (int j = 0; j < webconfiglength; j++)
                             {
-                                int webconfigLength = xmlDoc.GetNodeLength("webconfig/list[" + (j + 1) + "]");
-                                if (webconfigLength > 0)
+                                int conlength = xmlDoc.GetNodeLength("webconfig/list[" + (j + 1) + "]");
+                                if (conlength > 0)
                                 {
                                     dic.Clear();
-                                    for (int i = 0; i < webconfigLength; i++)
+                                    for (int i = 0; i < conlength; i++)
                                     {
                                         if (i == 0)
                                         {
-                                            wz = xmlDoc.GetAttributeValue("webconfig/list", j, "con", i, "name");
-                                            name = xmlDoc.GetValue("webconfig/list", j, "con", i);
+                                            keyname = xmlDoc.GetAttributeValue("webconfig/list", j, "con", i, "name");
+                                            keyvalue = xmlDoc.GetValue("webconfig/list", j, "con", i);
                                         }
                                         dic.Add(xmlDoc.GetAttributeValue("webconfig/list", j, "con", i, "name"), xmlDoc.GetValue("webconfig/list", j, "con", i));
                                     }
-                                    sy.modifyElement(xmlDoc.GetAttributeValue("webconfig/list", j, "wz"), xmlDoc.GetAttributeValue("webconfig/list", j, "name"), wz, name, dic);
+                                    config.modifyElement(xmlDoc.GetAttributeValue("webconfig/list", j, "wz"), xmlDoc.GetAttributeValue("webconfig/list", j, "name"), keyname, keyvalue, dic);
                                 }
                             }
                             dic.Clear();
-                            sy.saveConfigDoc();
+                            config.saveConfigDoc();
                             //加载子站点
                             List<Web.Model.Admin.WebIIS.DoMain> DoMains = Web.UI.Admin.WebIIS.DoMain.ViewDataTable();
                             string[] dlls = new string[0];
@@ -706,7 +706,7 @@ namespace Management
                                 //根目录
                                 for (int d = 0; d < dlls.Length; d++)
                                 {
-                                    File.CopyFile(DirectoryName + "Dll/" + dlls[d], CanshuDirectoryName + "/Dll/" + dlls[d]);
+                                    File.CopyFile(DirectoryName + "Dll/" + dlls[d], ManagementDirectoryName + "/Dll/" + dlls[d]);
                                 }
                             }
                             foreach (Web.Model.Admin.WebIIS.DoMain dm in DoMains)
@@ -716,27 +716,27 @@ namespace Management
                                 {
                                     File.CopyFile(DirectoryName + "Dll/" + dlls[d], DirectoryName + dm.Path + "/Dll/" + dlls[d]);
                                 }
-                                sy = new Config(DirectoryName + "/" + dm.Path + "/web.config");
+                                config = new Config(DirectoryName + "/" + dm.Path + "/web.config");
                                 for (int j = 0; j < webconfiglength; j++)
                                 {
-                                    int webconfigLength = xmlDoc.GetNodeLength("webconfig/list[" + (j + 1) + "]");
-                                    if (webconfigLength > 0)
+                                    int conlength = xmlDoc.GetNodeLength("webconfig/list[" + (j + 1) + "]");
+                                    if (conlength > 0)
                                     {
                                         dic.Clear();
-                                        for (int i = 0; i < webconfigLength; i++)
+                                        for (int i = 0; i < conlength; i++)
                                         {
                                             if (i == 0)
                                             {
-                                                wz = xmlDoc.GetAttributeValue("webconfig/list", j, "con", i, "name");
-                                                name = xmlDoc.GetValue("webconfig/list", j, "con", i);
+                                                keyname = xmlDoc.GetAttributeValue("webconfig/list", j, "con", i, "name");
+                                                keyvalue = xmlDoc.GetValue("webconfig/list", j, "con", i);
                                             }
                                             dic.Add(xmlDoc.GetAttributeValue("webconfig/list", j, "con", i, "name"), xmlDoc.GetValue("webconfig/list", j, "con", i));
                                         }
-                                        sy.modifyElement(xmlDoc.GetAttributeValue("webconfig/list", j, "wz"), xmlDoc.GetAttributeValue("webconfig/list", j, "name"), wz, name, dic);
+                                        config.modifyElement(xmlDoc.GetAttributeValue("webconfig/list", j, "wz"), xmlDoc.GetAttributeValue("webconfig/list", j, "name"), keyname, keyvalue, dic);
                                     }
                                 }
                                 dic.Clear();
-                                sy.saveConfigDoc();
+                                config.saveConfigDoc();
                             }
                         }
                         #endregion
@@ -744,12 +744,12 @@ namespace Management
                         int autoPlaylength = xmlDoc.GetNodeLength("autoplay");
                         if (autoPlaylength > 0)
                         {
-                            string aspx = RemoveAutoPlay(File.ReadFile(CanshuDirectoryName + "AdminFun/AutoPlay.aspx"), this.plusid);
+                            string aspx = RemoveAutoPlay(File.ReadFile(ManagementDirectoryName + "AdminFun/AutoPlay.aspx"), this.plusid);
                             for (int j = 0; j < autoPlaylength; j++)
                             {
                                 aspx = AddAutoPlay(aspx, this.plusid,"../"+ xmlDoc.GetAttributeValue("autoplay/list", j, "url"));
                             }
-                            File.createfile(aspx, CanshuDirectoryName + "AdminFun/AutoPlay.aspx");
+                            File.createfile(aspx, ManagementDirectoryName + "AdminFun/AutoPlay.aspx");
                         }
                         #endregion
                     }
@@ -760,16 +760,16 @@ namespace Management
                         //获取后缀名为XML的文件
                         if (isexist)
                         {
-                            double uplength = 0;
+                            double upversion = 0;
                             //拿到文件列表
                             List<string> list = Dir.ReadDirFile(plusdirectory + path + "/Install/Upgrade/", "*.xml");
                             if (list.Count > 0)//升级目录可能是XML
                             {
                                 for (int i = 0; i < list.Count; i++)
                                 {
-                                    uplength = 0;
-                                    double.TryParse(fun.Replace(list[i].ToString(), ".xml", ""), out uplength);
-                                    if (double.Parse(oldVersion) < uplength && double.Parse(version) >= uplength)//插件为XML
+                                    upversion = 0;
+                                    double.TryParse(fun.Replace(list[i].ToString(), ".xml", ""), out upversion);
+                                    if (double.Parse(oldVersion) < upversion && double.Parse(version) >= upversion)//插件为XML
                                     {
                                         sqlread = File.ReadFile(plusdirectory + path + "/Install/Upgrade/" + list[i]);
                                         UpdateSql(sqlread, null);
@@ -782,9 +782,9 @@ namespace Management
                                 list = Dir.ReadDirFile(plusdirectory + path + "/Install/Upgrade/", "*.sql");
                                 for (int i = 0; i < list.Count; i++)
                                 {
-                                    uplength = 0;
-                                    double.TryParse(fun.Replace(list[i].ToString(), ".sql", ""), out uplength);
-                                    if (double.Parse(oldVersion) < uplength && double.Parse(version) >= uplength)
+                                    upversion = 0;
+                                    double.TryParse(fun.Replace(list[i].ToString(), ".sql", ""), out upversion);
+                                    if (double.Parse(oldVersion) < upversion && double.Parse(version) >= upversion)
                                     {
                                         sqlread = File.ReadFile(plusdirectory + path + "/Install/Upgrade/" + list[i]);
                                         UpdateSql(sqlread, null);
@@ -916,10 +916,10 @@ namespace Management
                                 {
                                     SqlText = SqlText.Replace("{" + (i + 1).ToString() + "}", tableId[i]);
                                 }
-                                List<string> list1 = new List<string>();
-                                list1 = UpdateSql(SqlText,new char[] { '\r','\n' });
+                                List<string> moduleId = new List<string>();
+                                moduleId = UpdateSql(SqlText,new char[] { '\r','\n' });
                                 StyleModule sm = new StyleModule();
-                                foreach (string id in list1)
+                                foreach (string id in moduleId)
                                 {
                                      sm.ViewCreate(id);
 
