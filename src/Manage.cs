@@ -569,7 +569,7 @@ namespace Management
                         dirname = Dir.ReadDir(DirectoryName + "TemPlate/" + plusdir + "/Admin/Plus/");
                         if (dirname.Count == 1)//如果只有一个目录的情况下 以文件目录名为插件目录名
                         {
-                            path = dirname[0].ToString();
+                            path = dirname[0];
                         }
                     }
                     if (path.Length > 0)
@@ -583,13 +583,13 @@ namespace Management
                             dirname = Dir.ReadDir(DirectoryName + "TemPlate/" + plusdir);
                             for (int i = 0; i < dirname.Count; i++)
                             {
-                                if (dirname[i].ToString().Equals("admin"))
+                                if (dirname[i].Equals("admin"))
                                 {
                                     Dir.CopyDir(DirectoryName + "TemPlate/" + plusdir + "/Admin/", ManagementDirectoryName);
                                 }
                                 else
                                 {
-                                    Dir.CopyDir(DirectoryName + "TemPlate/" + plusdir + "/" + dirname[i].ToString(), DirectoryName + dirname[i].ToString());
+                                    Dir.CopyDir(DirectoryName + "TemPlate/" + plusdir + "/" + dirname[i], DirectoryName + dirname[i]);
                                 }
                             }
                             dirname.Clear();
@@ -768,7 +768,7 @@ namespace Management
                                 for (int i = 0; i < list.Count; i++)
                                 {
                                     upversion = 0;
-                                    double.TryParse(fun.Replace(list[i].ToString(), ".xml", ""), out upversion);
+                                    double.TryParse(fun.Replace(list[i], ".xml", ""), out upversion);
                                     if (double.Parse(oldVersion) < upversion && double.Parse(version) >= upversion)//插件为XML
                                     {
                                         sqlread = File.ReadFile(plusdirectory + path + "/Install/Upgrade/" + list[i]);
@@ -783,7 +783,7 @@ namespace Management
                                 for (int i = 0; i < list.Count; i++)
                                 {
                                     upversion = 0;
-                                    double.TryParse(fun.Replace(list[i].ToString(), ".sql", ""), out upversion);
+                                    double.TryParse(fun.Replace(list[i], ".sql", ""), out upversion);
                                     if (double.Parse(oldVersion) < upversion && double.Parse(version) >= upversion)
                                     {
                                         sqlread = File.ReadFile(plusdirectory + path + "/Install/Upgrade/" + list[i]);
@@ -916,8 +916,7 @@ namespace Management
                                 {
                                     SqlText = SqlText.Replace("{" + (i + 1).ToString() + "}", tableId[i]);
                                 }
-                                List<string> moduleId = new List<string>();
-                                moduleId = UpdateSql(SqlText,new char[] { '\r','\n' });
+                                List<string> moduleId = UpdateSql(SqlText,new char[] { '\r','\n' });
                                 StyleModule sm = new StyleModule();
                                 foreach (string id in moduleId)
                                 {
